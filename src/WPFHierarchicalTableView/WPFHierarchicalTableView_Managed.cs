@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Security;
+using msclr.interop;
+using System.Windows.Interop;
+using System.Windows;
+using System.Windows.Media.Imaging;
+using System.Windows.Media;
+using DG_EmbeddedWPFControls.HierarchicalTableView;
+
+namespace WPFHierarchicalTableView
+{
+class FreezableCache
+{
+    public static FreezableCache Instance
+    { 
+	    get 
+	    { 
+		    return instance; 
+	    }
+    }
+    /// <summary>
+    /// Results are keyed by HICON value; the same handle with a different size returns the bitmap
+    /// cached for the first size.
+    /// </summary>
+    public unsafe BitmapSource GetBitmapSourceFromIcon(HICON__* hIcon, uint pixelWidth, uint pixelHeight)
+    {
+	    BitmapSource bitmap = null;
+	    IntPtr gdiBitmap = new IntPtr(hIcon);
+
+	    // A placeholder is created first so the lookup below can treat "never made" and
+	    // "collected" the same way.
+	    if (!hiconToBitmap.ContainsKey(gdiBitmap))
+	    {
+		    hiconToBitmap[gdiBitmap] = new System.WeakReference<BitmapSource>(null);
+	    }
+
+	    ///
+	    /// If the reference equals null it means that we haven't generated the bitmap 
+	    /// for this GDI bitmap yet, or it has been reclaimed.
+	    ///
+	    bitmap = null;
+	    // Succeeds only while some visual still holds the bitmap; once collected it is rebuilt
+	    // below.
+	    if (hiconToBitmap[gdiBitmap].TryGetTarget(out bitmap))
+	    {
+		    return  bitmap;
+	    }
+
+        ///
+        /// bitmap is null here
+        ///
+
+	    BitmapSizeOptions options = BitmapSizeOptions.FromWidthAndHeight(
+						    (int)pixelWidth,
+						    (int)pixelHeight);
+
+
+	    // Takes the whole icon from the origin, e.g. 16x16 gives the rect (0,0,16,16).
+	    Int32Rect sourceRect = new Int32Rect(
+						    0,
+						    0,
+						    (int)pixelWidth,
+						    (int)pixelHeight);
+
+
+
+	    bitmap = Imaging.CreateBitmapSourceFromHIcon(gdiBitmap, sourceRect, options);
+	    // Frozen so it can be shared between cells and threads without copies.
+	    bitmap.Freeze();
+	    // Only a weak reference is stored; the cache never keeps the bitmap alive by itself.
+	    hiconToBitmap[gdiBitmap].SetTarget(bitmap);
+
+	    return bitmap;
+    }
+
+
+
+    /// <summary>
+    /// One frozen brush per color while any cell uses it; dictionary entries are never removed, so
+    /// each distinct color keeps a small WeakReference.
+    /// </summary>
+    public SolidColorBrush GetSolidColorBrush(Color color)
+    {
+	    SolidColorBrush freezedBrush = null;
+
+	    if (!solidBrushes.ContainsKey(color))
+	    {
+		    solidBrushes[color] = new System.WeakReference<SolidColorBrush>(null);
+	    }
+
+	    ///
+	    /// If the reference equals null it means that we haven't generated the brush 
+	    /// for this color yet, or it has been reclaimed.
+	    ///
+	    freezedBrush = null;
+	    if (solidBrushes[color].TryGetTarget(out freezedBrush))
+	    {
+		    return freezedBrush;
+	    }
+
+        ///
+        /// freezedBrush is null here
+        ///
+
+	    freezedBrush = new SolidColorBrush(color);
+	    // A frozen brush cannot be modified, which is what makes it shareable across cells.
+	    freezedBrush.Freeze();
+
+	    solidBrushes[color].SetTarget(freezedBrush);
+
+	    return freezedBrush;
+    }
+
+	    /// <summary>
+	    /// Private so the static instance is the only cache.
+	    /// </summary>
+	    private FreezableCache(){}
+
+	    ///
+	    /// Important note: WeakReference must be used because otherwise WPF will instantiate an HBITMAP 
+	    /// from every bitmap passed to the constructor during RefreshData call 
+	    /// preventing GDI hangles from being reclaimed.
+	    ///
+	    private Dictionary<IntPtr, System.WeakReference<BitmapSource>> hiconToBitmap = new Dictionary<IntPtr, System.WeakReference<BitmapSource>>();
+
+	    ///
+	    /// Cache for non-mutable brushes
+	    ///
+	    /// Note: Shared non-mutable brushes should be WeakReferences because we don't want
+	    /// keep many hundreds and thousands of brushes alive while we need them only when
+	    /// repainting caption cells.
+	    ///
+	    private Dictionary<Color, System.WeakReference<SolidColorBrush>> solidBrushes = new Dictionary<Color, System.WeakReference<SolidColorBrush>>();
+
+	    ///
+	    /// Singleton
+	    ///
+	    private static FreezableCache instance = new FreezableCache();
+}
+
+
+///
+/// DGNodeExtension from DG_EmbeddedWPFControls
+///
+unsafe class DGNodeExtension : DG_EmbeddedWPFControls.HierarchicalTableView.ITableNodeExtension
+{
+    /// <summary>
+    /// Raw pointer, not owned; the native node wrapper must outlive this extension.
+    /// </summary>
+    private TableNodeWrapper* wrapperPtr;
+
+    public DGNodeExtension(TableNodeWrapper* wrapper)
+    {
+	    wrapperPtr = wrapper;
+    }
+
+    public TableNodeWrapper* GetWrapper()
+    {
+	    return wrapperPtr;
+    }
+}
+
+///
+/// WPFCellProvider from DG_EmbeddedWPFControls
+///
+unsafe partial class WPFCellProvider: DG_EmbeddedWPFControls.ICellProvider
+{
+    private ITableViewDataBridge* dataBridge;
+
+    private HashSet<TableNode> updatedNodes;
+
+    public WPFCellProvider(ITableViewDataBridge* dataBridge)
+    {
+	    this.dataBridge = dataBridge;
+	    updatedNodes = new HashSet<TableNode>();
+    }
+
+    /// <summary>
+    /// Copies the set before clearing it because GetCellForNode may add nodes back to updatedNodes
+    /// during the loop.
+    /// </summary>
+    public virtual void Reset()
+    {
+	    List<TableNode> tmpUpdatedNodes = new List<TableNode>(new List<TableNode>(updatedNodes));
+
+	    updatedNodes.Clear();
+
+
+	    foreach(TableNode node in tmpUpdatedNodes)
+	    {
+		    GetCellForNode(node);
+	    }
+
+    }
+    
+
+    /// <summary>
+    /// Removing an absent node is a no-op.
+    /// </summary>
+    public void RemoveNode(TableNode node)
+    {
+	    updatedNodes.Remove(node);
+    }
+}
+
+///
+/// WPFNodeProvider from DG_EmbeddedWPFControls
+///
+unsafe partial class WPFNodeProvider : DG_EmbeddedWPFControls.INodeProvider
+{
+    private ITableViewNotificationBridge* notiBridge;
+
+    private ITableViewDataBridge* dataBridge;
+
+    private TableNodeWrapper* virtualRoot;
+
+    private HashSet<TableNode> updatedNodes;
+
+    public WPFNodeProvider(ITableViewDataBridge* dataBridge)
+    {
+	    this.dataBridge = dataBridge;
+	    updatedNodes = new HashSet<TableNode>();
+    }
+
+    public void SetNotificationBridge(ITableViewNotificationBridge* notiBridge)
+    {
+	    this.notiBridge = notiBridge;
+    }
+
+    /// <summary>
+    /// Recursive depth-first load; very deep trees grow the call stack by one frame per level.
+    /// </summary>
+    public virtual void GetDescendatsForNode(TableNode parent)
+    {
+	    GetChildrenForNode(parent);
+
+	    foreach(TableNode childNode in parent.Children)
+	    {
+		    GetDescendatsForNode(childNode);
+	    }
+    }
+
+    /// <summary>
+    /// Intentionally empty; this provider keeps no state to reset.
+    /// </summary>
+    public virtual void Reset() { }
+
+    public virtual void ResetNode(TableNode node) { }
+
+}
+
+
+
+}

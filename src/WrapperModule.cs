@@ -1,0 +1,613 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+internal static unsafe partial class WrapperModule
+{
+  #region Window messages
+
+  private const int WM_SETFOCUS = 0x0007;
+  private const int WM_KILLFOCUS = 0x0008;
+  private const int WM_NCHITTEST = 0x0084;
+  private const int WM_GETDLGCODE = 0x0087;
+  private const int WM_DPICHANGED = 0x02E0;
+  private const int DLGC_WANTALLKEYS = 0x0004;
+  private const int HTCLIENT = 1;
+  private const uint NotifyParentFocusGained = 0x8505;
+  private const uint NotifyParentFocusLost = 0x8506;
+
+  [DllImport("user32.dll", SetLastError = true)]
+  private static extern IntPtr GetParent(IntPtr hWnd);
+
+  [DllImport("user32.dll", SetLastError = true)]
+  private static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+  #endregion // Window messages
+
+  #region Dispatcher
+
+  internal static void PushModalDispatcher()
+  {
+    ComponentDispatcher.PushModal();
+  }
+
+  internal static void PopModalDispatcher()
+  {
+    ComponentDispatcher.PopModal();
+  }
+
+  internal static void RaiseIdleDispatcher()
+  {
+    ComponentDispatcher.RaiseIdle();
+  }
+
+  internal static IntPtr WindowProcHook(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+  {
+    // Asking for all keys keeps the dialog manager from taking Tab, Enter and arrow keys away from
+    // the hosted WPF content.
+    if (msg == WM_GETDLGCODE)
+    {
+      handled = true;
+      return new IntPtr(DLGC_WANTALLKEYS);
+    }
+    // Reporting the whole window as client area makes mouse input always go to the hosted content.
+    if (msg == WM_NCHITTEST)
+    {
+      handled = true;
+      return new IntPtr(HTCLIENT);
+    }
+    // Focus changes are forwarded to the parent as private messages so the native side can track
+    // focus. handled stays false, so default processing still runs.
+    if (msg == WM_KILLFOCUS)
+    {
+      SendMessageW(GetParent(hwnd), NotifyParentFocusLost, IntPtr.Zero, IntPtr.Zero);
+    }
+    else if (msg == WM_SETFOCUS)
+    {
+      SendMessageW(GetParent(hwnd), NotifyParentFocusGained, IntPtr.Zero, IntPtr.Zero);
+    }
+    else if (msg == WM_DPICHANGED)
+    {
+      handled = true;
+    }
+    return IntPtr.Zero;
+  }
+
+  #endregion // Dispatcher
+
+  #region Browser
+
+  internal static void RegisterAssemblyResolver()
+  {
+    AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(WPFBrowser.AssemblyResolver.MyResolveEventHandler);
+  }
+
+  internal static void InitializeCef(ushort* cacheFolderPath, int dbPort, bool multithreadedMessageLoop, bool hasOwnEventHandling, bool disableDispatching)
+  {
+    // The flag is set before InitCEF runs, so a failed start is not retried. The exception is only
+    // written to the console.
+    if (!cefInitialized)
+    {
+      cefInitialized = true;
+      try
+      {
+        DG_EmbeddedWPFControls.CEFSharpBrowser.InitCEF(new string((char*)cacheFolderPath), dbPort, multithreadedMessageLoop, hasOwnEventHandling, disableDispatching);
+      }
+      catch (Exception e)
+      {
+        Console.WriteLine(e.Message);
+      }
+    }
+  }
+
+  internal static void ShutdownCef()
+  {
+    // The flag is cleared first, so repeated shutdown calls reach ShutdownCEF at most once.
+    if (cefInitialized)
+    {
+      cefInitialized = false;
+      DG_EmbeddedWPFControls.CEFSharpBrowser.ShutdownCEF();
+    }
+  }
+
+  internal static void DoCefMessageLoopWork()
+  {
+    DG_EmbeddedWPFControls.CEFSharpBrowser.DoMessageLoopWork();
+  }
+
+  internal static void ConvertArrayValue(WPFBrowser.JSValueWrapper* value, WPFBrowser.JSArrayWrapper* arrayValue)
+  {
+    // The first 8 bytes of the array wrapper are passed as the value's initial handle. The same
+    // layout is used for objects below.
+    InitializeJsValue(*(long*)arrayValue, value);
+  }
+
+  internal static void ConvertObjectValue(WPFBrowser.JSValueWrapper* value, WPFBrowser.JSObjectWrapper* objectValue)
+  {
+    InitializeJsValue(*(long*)objectValue, value);
+  }
+
+  internal static void OnBrowserAddressChanged(WPFBrowser.BrowserWrapper* browser, ushort* url)
+  {
+  }
+
+  internal static bool OnBrowserBeforePopup(WPFBrowser.BrowserWrapper* browser, ushort* url)
+  {
+    return false;
+  }
+
+  internal static void OnLoadingStateChanged(WPFBrowser.BrowserWrapper* browser, WPFBrowser.LoadingStateChangeArg* arg)
+  {
+  }
+
+  internal static bool OnBeforeDownload(WPFBrowser.BrowserWrapper* browser, WPFBrowser.BeforeDownloadArg* arg)
+  {
+    return false;
+  }
+
+  internal static bool OnDownloadUpdated(WPFBrowser.BrowserWrapper* browser, WPFBrowser.DownloadingArg* arg)
+  {
+    return false;
+  }
+
+  internal static bool OnPreKeyEvent(WPFBrowser.BrowserWrapper* browser, uint eventType, uint wKeyCode, uint modifiers, bool isSystemKey)
+  {
+    return false;
+  }
+
+  internal static bool OnKeyEvent(WPFBrowser.BrowserWrapper* browser, uint eventType, uint wKeyCode, uint nativeKeyCode, uint modifiers, bool isSystemKey)
+  {
+    return false;
+  }
+
+  internal static void OnBrowserPixelHeight(WPFBrowser.BrowserWrapper* browser, int pixelHeight)
+  {
+  }
+
+  internal static void OnBrowserCountChanged(WPFBrowser.BrowserWrapper* browser, int inCount, int ordinal)
+  {
+  }
+
+  internal static void OnBrowserTitleChanged(WPFBrowser.BrowserWrapper* browser, ushort* source, ushort* url)
+  {
+  }
+
+  internal static void OnLoadError(WPFBrowser.BrowserWrapper* browser, int errorCode, ushort* url)
+  {
+  }
+
+  internal static bool OnDragEnter(WPFBrowser.BrowserWrapper* browser, WPFBrowser.DragEnterArg* arg)
+  {
+    // Accepting every drag-enter is what this returns to the caller.
+    return true;
+  }
+
+  internal static void OnJsBindCallback(WPFBrowser.BrowserWrapper* browser, WPFBrowser.JSBindCallbackArg* arg)
+  {
+  }
+
+  #endregion // Browser
+
+  #region Diagnostics
+
+  internal static void SetTraceListener(WPFDiagnostics.GSDiagnosticsListener* diagnosticsListener)
+  {
+    // A null listener falls back to the default diagnostics listener.
+    if (diagnosticsListener == null)
+    {
+      diagnosticsListener = (WPFDiagnostics.GSDiagnosticsListener*)GetDefaultDiagnosticsListener();
+    }
+    // Clearing first leaves exactly one listener, which also removes the default trace listener.
+    Trace.Listeners.Clear();
+    Trace.Listeners.Add(new WPFDiagnostics.GSTraceListener(diagnosticsListener));
+  }
+
+  internal static void ClearTraceListeners()
+  {
+    Trace.Listeners.Clear();
+  }
+
+  internal static void DebugAssertCondition(bool condition)
+  {
+    DG_Diagnostics.UnitTestOnly.DebugAssert(condition);
+  }
+
+  internal static void TraceAssertCondition(bool condition)
+  {
+    DG_Diagnostics.UnitTestOnly.TraceAssert(condition);
+  }
+
+  internal static void InitializeMemoryFunctions(WPFMemory.MemoryFunctions* memoryFunctions)
+  {
+    // Memory functions are installed before the listener, since the default listener may depend on
+    // them.
+    SetMemoryFunctions(memoryFunctions);
+    SetTraceListener(null);
+  }
+
+  internal static void ResetTraceListeners()
+  {
+    ClearTraceListeners();
+  }
+
+  #endregion // Diagnostics
+
+  #region Popup
+
+  internal static void OnPopupCreated(WPFPopup.PopupWrapper* popup)
+  {
+  }
+
+  internal static void OnPopupMouseDown(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
+  {
+  }
+
+  internal static void OnPopupMouseUp(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
+  {
+  }
+
+  internal static void OnPopupMouseMove(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
+  {
+  }
+
+  internal static void OnPopupMouseWheel(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
+  {
+  }
+
+  internal static void OnPopupShown(WPFPopup.PopupWrapper* popup)
+  {
+  }
+
+  internal static void OnPopupHidden(WPFPopup.PopupWrapper* popup)
+  {
+  }
+
+  internal static void OnTooltipCreated(WPFPopup.TooltipPopupWrapper* popup)
+  {
+  }
+
+  internal static void OnTooltipDestroyed(WPFPopup.TooltipPopupWrapper* popup)
+  {
+  }
+
+  #endregion // Popup
+
+  #region Rich text
+
+  internal static WPFTeRichTextBox.RichTextBoxWrapper* InitializeRichTextWrapper(WPFTeRichTextBox.RichTextBoxWrapper* wrapper, WPFText.IRichText* richText)
+  {
+    *(long*)wrapper = 0L;
+    return wrapper;
+  }
+
+  internal static void OnRichTextBoxCreated(WPFTeRichTextBox.RichTextBoxWrapper* wrapper)
+  {
+  }
+
+  internal static void OnRichTextBoxResized(WPFTeRichTextBox.RichTextBoxWrapper* wrapper, int width, int height)
+  {
+  }
+
+  internal static void OnRichTextBoxScrolled(WPFTeRichTextBox.RichTextBoxWrapper* wrapper, int dx, int dy)
+  {
+  }
+
+  internal static DG_EmbeddedWPFControls.IRichText CreateRichTextAdapter(WPFText.IRichText* richText)
+  {
+    return new WPFTextManaged.WPFRichText(richText);
+  }
+
+  internal static void MeasureSimpleText(WPFText.ISimpleText* simpleText, double* height, double* width)
+  {
+    DG_EmbeddedWPFControls.SimpleText text = new DG_EmbeddedWPFControls.SimpleText(CreateSimpleTextAdapter(simpleText));
+    double availableWidth = *width;
+    // A width of zero or less means unconstrained. It is measured against double.MaxValue, and the
+    // resulting size is written back through the same pointers.
+    text.Measure(availableWidth <= 0d ? double.MaxValue : availableWidth);
+    *width = text.GetWidth();
+    *height = text.GetHeight();
+  }
+
+  internal static void MeasureRichText(WPFText.IRichText* richText, double* height, double* width)
+  {
+    DG_EmbeddedWPFControls.IRichText content = new WPFTextManaged.WPFRichText(richText);
+    DG_EmbeddedWPFControls.RTextBox textBox = new DG_EmbeddedWPFControls.RTextBox();
+    textBox.SetContent(content);
+    double availableWidth = *width;
+    // Same convention as MeasureSimpleText: a non-positive width means no wrapping limit.
+    textBox.Measure(availableWidth <= 0d ? double.MaxValue : availableWidth);
+    *width = textBox.GetWidth();
+    *height = textBox.GetHeight();
+  }
+
+  #endregion // Rich text
+
+  #region Table view event results
+
+  internal static WPFHierarchicalTableView.ClickEventResultWrapper* SetClickEventHandled(WPFHierarchicalTableView.ClickEventResultWrapper* result, bool isHandled)
+  {
+    *(bool*)result = isHandled;
+    return result;
+  }
+
+  internal static WPFHierarchicalTableView.ContextMenuRequestedEventResultWrapper* SetContextMenuHandled(WPFHierarchicalTableView.ContextMenuRequestedEventResultWrapper* result, bool isHandled)
+  {
+    *(bool*)result = isHandled;
+    return result;
+  }
+
+  internal static WPFHierarchicalTableView.ToolTipRequestedEventResultWrapper* SetToolTipUpdated(WPFHierarchicalTableView.ToolTipRequestedEventResultWrapper* result, bool toolTipUpdated)
+  {
+    *(bool*)result = toolTipUpdated;
+    return result;
+  }
+
+  #endregion // Table view event results
+
+  #region Table nodes
+
+  internal static void InsertTableNode(WPFHierarchicalTableView.TableViewWrapper* tableViewWrapper, WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    AddTableNode(tableViewWrapper, node);
+  }
+
+  [SecuritySafeCritical]
+  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableNode GetTableNode(NativeWord8D* nodeHandle)
+  {
+    // The first 8 bytes of the handle word are read as an IntPtr from GCHandle.ToIntPtr. The
+    // handle must still be allocated, or FromIntPtr throws.
+    GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(long*)nodeHandle));
+    // The cast throws InvalidCastException if the handle's target is not a TableNode.
+    return (DG_EmbeddedWPFControls.HierarchicalTableView.TableNode)handle.Target;
+  }
+
+  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableNode GetNodeFromPrivate(WPFHierarchicalTableView.TableNodePrivate* nodePrivate)
+  {
+    // The private node's first word is itself the handle word, so it is reinterpreted directly.
+    return GetTableNode((NativeWord8D*)nodePrivate);
+  }
+
+  internal static WPFHierarchicalTableView.TableNodePrivate* GetTableNodePrivate(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    // The wrapper's first field is the pointer to its private node data.
+    return *(WPFHierarchicalTableView.TableNodePrivate**)node;
+  }
+
+  internal static void InsertChildNode(WPFHierarchicalTableView.TableNodeWrapper* node, WPFHierarchicalTableView.TableNodeWrapper* parent, int index)
+  {
+    // Both wrappers hold a pointer to a native word whose first 8 bytes are a GCHandle to the
+    // managed TableNode; dereference once, then resolve.
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode child = GetTableNode(*(NativeWord8D**)node);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode parentNode = GetTableNode(*(NativeWord8D**)parent);
+    // Reference comparison on purpose, so a custom equality on TableNode cannot hide a reparent.
+    if ((object)child.Parent != (object)parentNode)
+    {
+      child.Parent = parentNode;
+    }
+    // An index of -1 means append after the last existing child.
+    if (index == -1)
+    {
+      index = parentNode.Children.Count;
+    }
+    else
+    {
+      // When the child already sits at the requested index, return early so the collection raises
+      // no remove/insert notifications.
+      if (parentNode.Children.IndexOf(child) == index)
+      {
+        return;
+      }
+      // Remove before insert keeps a node from appearing twice. The index is taken after the
+      // removal, so moving a child from 1 to 3 among five lands it at position 3 of the shortened
+      // list.
+      parentNode.Children.Remove(child);
+    }
+    // Insert throws if index is negative (other than -1) or greater than Children.Count.
+    parentNode.Children.Insert(index, child);
+  }
+
+  internal static void RemoveChildNode(WPFHierarchicalTableView.TableNodeWrapper* node, WPFHierarchicalTableView.TableNodeWrapper* child)
+  {
+    GetTableNode(*(NativeWord8D**)node).Children.Remove(GetTableNode(*(NativeWord8D**)child));
+  }
+
+  internal static int GetChildCount(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    return GetTableNode(*(NativeWord8D**)node).Children.Count;
+  }
+
+  internal static void ResetChildren(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    // Replacing the collection drops all children at once and does not raise per-item remove
+    // notifications.
+    GetTableNode(*(NativeWord8D**)node).Children = new System.Collections.ObjectModel.ObservableCollection<DG_EmbeddedWPFControls.HierarchicalTableView.TableNode>();
+  }
+
+  internal static void SetHasChild(WPFHierarchicalTableView.TableNodeWrapper* node, bool hasChild)
+  {
+    GetTableNode(*(NativeWord8D**)node).HasChild = hasChild;
+  }
+
+  internal static void SilentExpandNode(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    GetTableNode(*(NativeWord8D**)node).SilentExpand();
+  }
+
+  internal static void SilentCollapseNode(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    GetTableNode(*(NativeWord8D**)node).SilentCollapse();
+  }
+
+  internal static bool IsExpandedAndVisible(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    return GetTableNode(*(NativeWord8D**)node).IsExpandedAndVisible;
+  }
+
+  internal static void EnableNode(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    GetTableNode(*(NativeWord8D**)node).IsEnabled = true;
+  }
+
+  internal static void DisableNode(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    GetTableNode(*(NativeWord8D**)node).IsEnabled = false;
+  }
+
+  internal static bool IsNodeDisabled(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    return !GetTableNode(*(NativeWord8D**)node).IsEnabled;
+  }
+
+  internal static bool IsNodeLoaded(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    return GetTableNode(*(NativeWord8D**)node).IsLoaded;
+  }
+
+  internal static bool IsNodeRoot(WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    return GetTableNode(*(NativeWord8D**)node).IsRoot;
+  }
+
+  #endregion // Table nodes
+
+  #region Table cells
+
+  [SecuritySafeCritical]
+  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableCell GetTableCell(NativeWord8C* cellHandle)
+  {
+    // Same layout as GetTableNode: the first 8 bytes are a GCHandle whose target must be a
+    // TableCell.
+    GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(long*)cellHandle));
+    return (DG_EmbeddedWPFControls.HierarchicalTableView.TableCell)handle.Target;
+  }
+
+  internal static WPFHierarchicalTableView.TableCellWrapper* SetCellParentNode(WPFHierarchicalTableView.TableCellWrapper* cell, WPFHierarchicalTableView.TableNodeWrapper* parent)
+  {
+    InitializeCellPrivate(cell, GetTableNodePrivate(parent));
+    return cell;
+  }
+
+  internal static void SetCellText(WPFHierarchicalTableView.TableCellWrapper* cell, GS.UniString* text)
+  {
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    tableCell.Text = ConvertUniString(text);
+  }
+
+  internal static void SetCellIcon(WPFHierarchicalTableView.TableCellWrapper* cell, int index, HICON__* hIcon, uint widthIn96Dpi, uint heightIn96Dpi, uint pixelWidth, uint pixelHeight)
+  {
+    BitmapSource bitmapSource = null;
+    // A null HICON still adds an IconSource slot with a null bitmap, so icon positions stay
+    // aligned.
+    if (hIcon != null)
+    {
+      bitmapSource = WPFHierarchicalTableView.FreezableCache.Instance.GetBitmapSourceFromIcon(hIcon, pixelWidth, pixelHeight);
+    }
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.IconSource iconSource = new DG_EmbeddedWPFControls.HierarchicalTableView.IconSource(bitmapSource, (int)widthIn96Dpi, (int)heightIn96Dpi);
+    // An index past the end appends rather than filling a gap, so setting index 5 on a cell with
+    // two icons stores the icon at index 2.
+    if (index < tableCell.Icons.Count)
+    {
+      tableCell.Icons[index] = iconSource;
+    }
+    else
+    {
+      tableCell.Icons.Add(iconSource);
+    }
+  }
+
+  internal static void RemoveCellIconsFrom(WPFHierarchicalTableView.TableCellWrapper* cell, int startIndex)
+  {
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    // Removal runs from the end so the indices still to be removed do not shift. A startIndex at
+    // or above Count removes nothing, and 0 clears all icons.
+    for (int i = tableCell.Icons.Count - 1; i >= startIndex; i--)
+    {
+      tableCell.Icons.RemoveAt(i);
+    }
+  }
+
+  internal static void SetCellBackgroundColor(WPFHierarchicalTableView.TableCellWrapper* cell, byte alpha, byte red, byte green, byte blue)
+  {
+    Color color = Color.FromArgb(alpha, red, green, blue);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    // Brushes come from a shared cache, so equal colours reuse one brush instead of allocating one
+    // per cell.
+    tableCell.CustomBackgroundColor = WPFHierarchicalTableView.FreezableCache.Instance.GetSolidColorBrush(color);
+  }
+
+  internal static void ClearCellBackgroundColor(WPFHierarchicalTableView.TableCellWrapper* cell)
+  {
+    GetTableCell(*(NativeWord8C**)cell).CustomBackgroundColor = null;
+  }
+
+  internal static void SetCellForegroundColor(WPFHierarchicalTableView.TableCellWrapper* cell, byte alpha, byte red, byte green, byte blue)
+  {
+    Color color = Color.FromArgb(alpha, red, green, blue);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    tableCell.CustomForegroundColor = WPFHierarchicalTableView.FreezableCache.Instance.GetSolidColorBrush(color);
+  }
+
+  internal static void ClearCellForegroundColor(WPFHierarchicalTableView.TableCellWrapper* cell)
+  {
+    GetTableCell(*(NativeWord8C**)cell).CustomForegroundColor = null;
+  }
+
+  internal static void SetCellFont(WPFHierarchicalTableView.TableCellWrapper* cell, GS.UniString* faceName, double fontHeight, int weight, bool isItalic, bool isUnderline)
+  {
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    tableCell.FontFamily = new FontFamily(ConvertUniString(faceName));
+    tableCell.FontSize = fontHeight;
+    tableCell.FontStyle = isItalic ? FontStyles.Italic : FontStyles.Normal;
+    // A null TextDecorations removes any underline set earlier.
+    tableCell.TextDecorations = isUnderline ? TextDecorations.Underline : null;
+    // Only exact multiples of 100 from 100 to 900 map to a weight. Any other value, such as 0 or
+    // 450, falls back to Normal.
+    switch (weight)
+    {
+      case 100:
+        tableCell.FontWeight = FontWeights.Thin;
+        break;
+      case 200:
+        tableCell.FontWeight = FontWeights.ExtraLight;
+        break;
+      case 300:
+        tableCell.FontWeight = FontWeights.Light;
+        break;
+      case 400:
+        tableCell.FontWeight = FontWeights.Normal;
+        break;
+      case 500:
+        tableCell.FontWeight = FontWeights.Medium;
+        break;
+      case 600:
+        tableCell.FontWeight = FontWeights.SemiBold;
+        break;
+      case 700:
+        tableCell.FontWeight = FontWeights.Bold;
+        break;
+      case 800:
+        tableCell.FontWeight = FontWeights.ExtraBold;
+        break;
+      case 900:
+        tableCell.FontWeight = FontWeights.Heavy;
+        break;
+      default:
+        tableCell.FontWeight = FontWeights.Normal;
+        break;
+    }
+  }
+
+  internal static void SetCellToolTip(WPFHierarchicalTableView.TableCellWrapper* cell, GS.UniString* text)
+  {
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    tableCell.ToolTipText = ConvertUniString(text);
+  }
+
+  #endregion // Table cells
+}
