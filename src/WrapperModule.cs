@@ -18,14 +18,16 @@ internal static unsafe partial class WrapperModule
   private const int WM_DPICHANGED = 0x02E0;
   private const int DLGC_WANTALLKEYS = 0x0004;
   private const int HTCLIENT = 1;
+  private const int WS_CHILD = 0x40000000;
+  private const int WS_VISIBLE = 0x10000000;
   private const uint NotifyParentFocusGained = 0x8505;
   private const uint NotifyParentFocusLost = 0x8506;
 
   [DllImport("user32.dll", SetLastError = true)]
-  private static extern IntPtr GetParent(IntPtr hWnd);
+  internal static extern IntPtr GetParent(IntPtr hWnd);
 
   [DllImport("user32.dll", SetLastError = true)]
-  private static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+  internal static extern IntPtr SendMessageW(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
   #endregion // Window messages
 
@@ -82,6 +84,8 @@ internal static unsafe partial class WrapperModule
 
   #region Browser
 
+  private static bool cefInitialized;
+
   internal static void RegisterAssemblyResolver()
   {
     AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(WPFBrowser.AssemblyResolver.MyResolveEventHandler);
@@ -120,6 +124,11 @@ internal static unsafe partial class WrapperModule
     DG_EmbeddedWPFControls.CEFSharpBrowser.DoMessageLoopWork();
   }
 
+  internal static void InitializeJsValue(long handle, WPFBrowser.JSValueWrapper* value)
+  {
+    *(long*)value = handle;
+  }
+
   internal static void ConvertArrayValue(WPFBrowser.JSValueWrapper* value, WPFBrowser.JSArrayWrapper* arrayValue)
   {
     // The first 8 bytes of the array wrapper are passed as the value's initial handle. The same
@@ -132,59 +141,96 @@ internal static unsafe partial class WrapperModule
     InitializeJsValue(*(long*)objectValue, value);
   }
 
+  /// <summary>
+  /// Word 1 of the browser wrapper becomes a BrowserImpl holding the handle of the new
+  /// BrowserEventHandler, whose browser is hosted in a visible child window of parent.
+  /// </summary>
+  internal static void OnBrowserCreated(WPFBrowser.BrowserWrapper* browser, HWND__* parent)
+  {
+    WPFBrowser.BrowserEventHandler handler = new WPFBrowser.BrowserEventHandler(browser);
+    ((long**)browser)[1] = StoreHandle((long*)Allocate(sizeof(WPFBrowser.BrowserImpl)), handler);
+    HwndSourceParameters parameters = new HwndSourceParameters("BrowserHwndSource");
+    parameters.ParentWindow = new IntPtr(parent);
+    parameters.WindowStyle = WS_CHILD | WS_VISIBLE;
+    handler.source = new WPFBrowser.BrowserHwndSource(ref parameters);
+    handler.source.RootVisual = handler.browser;
+    handler.source.AddHook(WindowProcHook);
+  }
+
+  internal static void OnBrowserFocused(WPFBrowser.BrowserWrapper* browser)
+  {
+    ((WPFBrowser.BrowserEventHandler)GCHandle.FromIntPtr(new IntPtr(*((long**)browser)[1])).Target).source.FocusWrappedControl();
+  }
+
+  internal static void OnBrowserDestroyed(WPFBrowser.BrowserWrapper* browser)
+  {
+    long* impl = ((long**)browser)[1];
+    WPFBrowser.BrowserEventHandler handler = (WPFBrowser.BrowserEventHandler)FreeHandle(impl);
+    WPFBrowser.BrowserHwndSource source = handler.source;
+    handler.SetDestroyedStatus();
+    source.Dispose();
+    Free(impl);
+    ((long**)browser)[1] = null;
+  }
+
   internal static void OnBrowserAddressChanged(WPFBrowser.BrowserWrapper* browser, ushort* url)
   {
+    ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, ushort*, void>)(*(IntPtr**)browser)[0])(browser, url);
   }
 
   internal static bool OnBrowserBeforePopup(WPFBrowser.BrowserWrapper* browser, ushort* url)
   {
-    return false;
+    return ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, ushort*, byte>)(*(IntPtr**)browser)[1])(browser, url) != 0;
   }
 
   internal static void OnLoadingStateChanged(WPFBrowser.BrowserWrapper* browser, WPFBrowser.LoadingStateChangeArg* arg)
   {
+    ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, WPFBrowser.LoadingStateChangeArg*, void>)(*(IntPtr**)browser)[2])(browser, arg);
   }
 
   internal static bool OnBeforeDownload(WPFBrowser.BrowserWrapper* browser, WPFBrowser.BeforeDownloadArg* arg)
   {
-    return false;
+    return ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, WPFBrowser.BeforeDownloadArg*, byte>)(*(IntPtr**)browser)[3])(browser, arg) != 0;
   }
 
   internal static bool OnDownloadUpdated(WPFBrowser.BrowserWrapper* browser, WPFBrowser.DownloadingArg* arg)
   {
-    return false;
+    return ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, WPFBrowser.DownloadingArg*, byte>)(*(IntPtr**)browser)[4])(browser, arg) != 0;
   }
 
   internal static bool OnPreKeyEvent(WPFBrowser.BrowserWrapper* browser, uint eventType, uint wKeyCode, uint modifiers, bool isSystemKey)
   {
-    return false;
+    return ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, uint, uint, uint, byte, byte>)(*(IntPtr**)browser)[5])(browser, eventType, wKeyCode, modifiers, (byte)(isSystemKey ? 1 : 0)) != 0;
   }
 
   internal static bool OnKeyEvent(WPFBrowser.BrowserWrapper* browser, uint eventType, uint wKeyCode, uint nativeKeyCode, uint modifiers, bool isSystemKey)
   {
-    return false;
+    return ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, uint, uint, uint, uint, byte, byte>)(*(IntPtr**)browser)[6])(browser, eventType, wKeyCode, nativeKeyCode, modifiers, (byte)(isSystemKey ? 1 : 0)) != 0;
   }
 
   internal static void OnBrowserPixelHeight(WPFBrowser.BrowserWrapper* browser, int pixelHeight)
   {
+    ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, int, void>)(*(IntPtr**)browser)[7])(browser, pixelHeight);
   }
 
   internal static void OnBrowserCountChanged(WPFBrowser.BrowserWrapper* browser, int inCount, int ordinal)
   {
+    ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, int, int, void>)(*(IntPtr**)browser)[8])(browser, inCount, ordinal);
   }
 
   internal static void OnBrowserTitleChanged(WPFBrowser.BrowserWrapper* browser, ushort* source, ushort* url)
   {
+    ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, ushort*, ushort*, void>)(*(IntPtr**)browser)[9])(browser, source, url);
   }
 
   internal static void OnLoadError(WPFBrowser.BrowserWrapper* browser, int errorCode, ushort* url)
   {
+    ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, int, ushort*, void>)(*(IntPtr**)browser)[10])(browser, errorCode, url);
   }
 
   internal static bool OnDragEnter(WPFBrowser.BrowserWrapper* browser, WPFBrowser.DragEnterArg* arg)
   {
-    // Accepting every drag-enter is what this returns to the caller.
-    return true;
+    return ((delegate* unmanaged[Cdecl]<WPFBrowser.BrowserWrapper*, WPFBrowser.DragEnterArg*, byte>)(*(IntPtr**)browser)[11])(browser, arg) != 0;
   }
 
   internal static void OnJsBindCallback(WPFBrowser.BrowserWrapper* browser, WPFBrowser.JSBindCallbackArg* arg)
@@ -235,44 +281,134 @@ internal static unsafe partial class WrapperModule
     ClearTraceListeners();
   }
 
+  private delegate void DiagnosticsSlot(WPFDiagnostics.GSDiagnosticsListener* listener, ushort* text);
+
+  private static DiagnosticsSlot defaultWrite;
+
+  private static DiagnosticsSlot defaultWriteLine;
+
+  private static void* defaultDiagnosticsListener;
+
+  /// <summary>
+  /// The wrapper's own listener, made once from the installed allocate function: word 0 points at
+  /// words 1 and 2, its Write and WriteLine slots, which write to the standard error stream.
+  /// </summary>
+  private static void* GetDefaultDiagnosticsListener()
+  {
+    if (defaultDiagnosticsListener == null)
+    {
+      defaultWrite = (listener, text) => Console.Error.Write(new string((char*)text));
+      defaultWriteLine = (listener, text) => Console.Error.WriteLine(new string((char*)text));
+      IntPtr* words = (IntPtr*)Allocate(3 * sizeof(IntPtr));
+      words[0] = (IntPtr)(words + 1);
+      words[1] = Marshal.GetFunctionPointerForDelegate(defaultWrite);
+      words[2] = Marshal.GetFunctionPointerForDelegate(defaultWriteLine);
+      defaultDiagnosticsListener = words;
+    }
+    return defaultDiagnosticsListener;
+  }
+
   #endregion // Diagnostics
+
+  #region Memory
+
+  private static WPFMemory.MemoryFunctions* memoryFunctions;
+
+  internal static void SetMemoryFunctions(WPFMemory.MemoryFunctions* functions)
+  {
+    memoryFunctions = functions;
+  }
+
+  private static void* Allocate(long size)
+  {
+    return ((delegate* unmanaged[Cdecl]<long, void*>)((IntPtr*)memoryFunctions)[0])(size);
+  }
+
+  private static void Free(void* block)
+  {
+    ((delegate* unmanaged[Cdecl]<void*, void>)((IntPtr*)memoryFunctions)[1])(block);
+  }
+
+  /// <summary>
+  /// Makes word a handle word (NATIVE.md section 2) of target.
+  /// </summary>
+  private static long* StoreHandle(long* word, object target)
+  {
+    *word = GCHandle.ToIntPtr(GCHandle.Alloc(target)).ToInt64();
+    return word;
+  }
+
+  /// <summary>
+  /// Frees the handle that word holds and clears the word; returns the handle's target.
+  /// </summary>
+  private static object FreeHandle(long* word)
+  {
+    GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*word));
+    object target = handle.Target;
+    handle.Free();
+    *word = 0;
+    return target;
+  }
+
+  #endregion // Memory
 
   #region Popup
 
+  /// <summary>
+  /// Word 1 of the popup wrapper becomes the handle word of its new PopupEventHandler.
+  /// </summary>
   internal static void OnPopupCreated(WPFPopup.PopupWrapper* popup)
   {
+    StoreHandle((long*)popup + 1, new WPFPopup.PopupEventHandler(popup));
+  }
+
+  internal static void OnPopupDestroyed(WPFPopup.PopupWrapper* popup)
+  {
+    ((WPFPopup.PopupEventHandler)FreeHandle((long*)popup + 1)).SetDestroyedStatus();
   }
 
   internal static void OnPopupMouseDown(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
   {
+    ((delegate* unmanaged[Cdecl]<WPFPopup.PopupWrapper*, WPFPopup.MouseEventArg*, void>)(*(IntPtr**)popup)[0])(popup, arg);
   }
 
   internal static void OnPopupMouseUp(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
   {
+    ((delegate* unmanaged[Cdecl]<WPFPopup.PopupWrapper*, WPFPopup.MouseEventArg*, void>)(*(IntPtr**)popup)[1])(popup, arg);
   }
 
   internal static void OnPopupMouseMove(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
   {
+    ((delegate* unmanaged[Cdecl]<WPFPopup.PopupWrapper*, WPFPopup.MouseEventArg*, void>)(*(IntPtr**)popup)[2])(popup, arg);
   }
 
   internal static void OnPopupMouseWheel(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
   {
   }
 
+  internal static void OnPopupMouseLeave(WPFPopup.PopupWrapper* popup, WPFPopup.MouseEventArg* arg)
+  {
+    ((delegate* unmanaged[Cdecl]<WPFPopup.PopupWrapper*, WPFPopup.MouseEventArg*, void>)(*(IntPtr**)popup)[3])(popup, arg);
+  }
+
   internal static void OnPopupShown(WPFPopup.PopupWrapper* popup)
   {
+    ((delegate* unmanaged[Cdecl]<WPFPopup.PopupWrapper*, void>)(*(IntPtr**)popup)[4])(popup);
   }
 
   internal static void OnPopupHidden(WPFPopup.PopupWrapper* popup)
   {
+    ((delegate* unmanaged[Cdecl]<WPFPopup.PopupWrapper*, void>)(*(IntPtr**)popup)[5])(popup);
   }
 
   internal static void OnTooltipCreated(WPFPopup.TooltipPopupWrapper* popup)
   {
+    StoreHandle((long*)popup + 1, new WPFPopup.TooltipPopupEventHandler(popup));
   }
 
   internal static void OnTooltipDestroyed(WPFPopup.TooltipPopupWrapper* popup)
   {
+    ((WPFPopup.TooltipPopupEventHandler)FreeHandle((long*)popup + 1)).SetDestroyedStatus();
   }
 
   #endregion // Popup
@@ -300,6 +436,11 @@ internal static unsafe partial class WrapperModule
   internal static DG_EmbeddedWPFControls.IRichText CreateRichTextAdapter(WPFText.IRichText* richText)
   {
     return new WPFTextManaged.WPFRichText(richText);
+  }
+
+  internal static DG_EmbeddedWPFControls.ISimpleText CreateSimpleTextAdapter(WPFText.ISimpleText* simpleText)
+  {
+    return new WPFTextManaged.WPFSimpleText(simpleText);
   }
 
   internal static void MeasureSimpleText(WPFText.ISimpleText* simpleText, double* height, double* width)
@@ -349,11 +490,69 @@ internal static unsafe partial class WrapperModule
 
   #endregion // Table view event results
 
+  #region Table view
+
+  /// <summary>
+  /// Hosts a table view in a visible child window of parent: the providers ask the host's data
+  /// bridge, the grid shows the tree under root, and its events reach the notification bridge.
+  /// The table view wrapper keeps the handles of what is made here.
+  /// </summary>
+  internal static void OnTableViewCreated(WPFHierarchicalTableView.TableViewWrapper* tableView, WPFHierarchicalTableView.ITableViewDataBridge* dataBridge, WPFHierarchicalTableView.ITableViewNotificationBridge* notificationBridge, WPFHierarchicalTableView.TableNodeWrapper* root, HWND__* parent)
+  {
+    WPFHierarchicalTableView.WPFNodeProvider nodeProvider = new WPFHierarchicalTableView.WPFNodeProvider(dataBridge);
+    nodeProvider.SetNotificationBridge(notificationBridge);
+    nodeProvider.SetVirtualRoot(root);
+    WPFHierarchicalTableView.WPFCellProvider cellProvider = new WPFHierarchicalTableView.WPFCellProvider(dataBridge);
+    AddTableNode(tableView, root);
+    DG_EmbeddedWPFControls.HierarchicalDataGrid grid = new DG_EmbeddedWPFControls.HierarchicalDataGrid(nodeProvider, cellProvider, GetTableNode(*(NativeWord8D**)root));
+    WPFHierarchicalTableView.TableViewEventHandler handler = new WPFHierarchicalTableView.TableViewEventHandler(notificationBridge, grid);
+    HwndSourceParameters parameters = new HwndSourceParameters("TableView");
+    parameters.ParentWindow = new IntPtr(parent);
+    parameters.WindowStyle = WS_CHILD | WS_VISIBLE;
+    HwndSource source = new HwndSource(parameters);
+    source.RootVisual = grid;
+    WPFHierarchicalTableView.Win32WindowEventDispatcher dispatcher = new WPFHierarchicalTableView.Win32WindowEventDispatcher();
+    dispatcher.Attach(source);
+    dispatcher.CancelMode += grid.CancelMode;
+    long* words = (long*)tableView;
+    StoreHandle(words, grid);
+    StoreHandle(words + 1, nodeProvider);
+    StoreHandle(words + 2, cellProvider);
+    StoreHandle(words + 3, handler);
+    StoreHandle(words + 4, source);
+    StoreHandle(words + 5, dispatcher);
+  }
+
+  internal static void OnTableViewDestroyed(WPFHierarchicalTableView.TableViewWrapper* tableView)
+  {
+    long* words = (long*)tableView;
+    ((WPFHierarchicalTableView.TableViewEventHandler)FreeHandle(words + 3)).SetDestroyedStatus();
+    ((WPFHierarchicalTableView.Win32WindowEventDispatcher)FreeHandle(words + 5)).Dispose();
+    ((HwndSource)FreeHandle(words + 4)).Dispose();
+    FreeHandle(words);
+    FreeHandle(words + 1);
+    FreeHandle(words + 2);
+  }
+
+  #endregion // Table view
+
   #region Table nodes
 
   internal static void InsertTableNode(WPFHierarchicalTableView.TableViewWrapper* tableViewWrapper, WPFHierarchicalTableView.TableNodeWrapper* node)
   {
     AddTableNode(tableViewWrapper, node);
+  }
+
+  /// <summary>
+  /// Makes the node's TableNode, carrying a DGNodeExtension of the wrapper so that the providers
+  /// find the native node again, and stores in the wrapper's word 0 a TableNodePrivate that holds
+  /// its handle.
+  /// </summary>
+  internal static void AddTableNode(WPFHierarchicalTableView.TableViewWrapper* tableView, WPFHierarchicalTableView.TableNodeWrapper* node)
+  {
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode tableNode = new DG_EmbeddedWPFControls.HierarchicalTableView.TableNode();
+    tableNode.Extension = new WPFHierarchicalTableView.DGNodeExtension(node);
+    *(long**)node = StoreHandle((long*)Allocate(sizeof(WPFHierarchicalTableView.TableNodePrivate)), tableNode);
   }
 
   [SecuritySafeCritical]
@@ -484,6 +683,22 @@ internal static unsafe partial class WrapperModule
     // TableCell.
     GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(long*)cellHandle));
     return (DG_EmbeddedWPFControls.HierarchicalTableView.TableCell)handle.Target;
+  }
+
+  /// <summary>
+  /// Makes a TableCell among the cells of the node that nodePrivate stands for, and stores in the
+  /// cell wrapper's word 0 a handle word of it.
+  /// </summary>
+  internal static void InitializeCellPrivate(WPFHierarchicalTableView.TableCellWrapper* cell, WPFHierarchicalTableView.TableNodePrivate* nodePrivate)
+  {
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = new DG_EmbeddedWPFControls.HierarchicalTableView.TableCell();
+    GetNodeFromPrivate(nodePrivate).Cells.Add(tableCell);
+    *(long**)cell = StoreHandle((long*)Allocate(sizeof(NativeWord8C)), tableCell);
+  }
+
+  internal static string ConvertUniString(GS.UniString* text)
+  {
+    return new string(*(char**)text);
   }
 
   internal static WPFHierarchicalTableView.TableCellWrapper* SetCellParentNode(WPFHierarchicalTableView.TableCellWrapper* cell, WPFHierarchicalTableView.TableNodeWrapper* parent)

@@ -27,6 +27,14 @@ partial class AssemblyResolver
     public AssemblyResolver()
 	{}
 
+    /// <summary>
+    /// The folder CEF beside the wrapper's own assembly file.
+    /// </summary>
+    private static String GetCefPath()
+    {
+        return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(AssemblyResolver).Assembly.Location), "CEF");
+    }
+
     public static Assembly MyResolveEventHandler(Object sender, ResolveEventArgs args)
     {
         String requestedName = args.Name;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Runtime;
 using System.Runtime.CompilerServices;
@@ -28,6 +29,28 @@ unsafe partial class GSTraceListener: TraceListener
     public GSTraceListener(GSDiagnosticsListener* diagnosticsListener)
     {
         mGSDiagnosticsListener = diagnosticsListener;
+    }
+
+    /// <summary>
+    /// Slot 0 of the native listener.
+    /// </summary>
+    public override void Write(string message)
+    {
+        using (marshal_context context = new marshal_context())
+        {
+            ((delegate* unmanaged[Cdecl]<GSDiagnosticsListener*, ushort*, void>)(*(IntPtr**)mGSDiagnosticsListener)[0])(mGSDiagnosticsListener, context.marshal_as(message));
+        }
+    }
+
+    /// <summary>
+    /// Slot 1 of the native listener.
+    /// </summary>
+    public override void WriteLine(string message)
+    {
+        using (marshal_context context = new marshal_context())
+        {
+            ((delegate* unmanaged[Cdecl]<GSDiagnosticsListener*, ushort*, void>)(*(IntPtr**)mGSDiagnosticsListener)[1])(mGSDiagnosticsListener, context.marshal_as(message));
+        }
     }
 }
 

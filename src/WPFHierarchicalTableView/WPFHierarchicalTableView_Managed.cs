@@ -24,19 +24,19 @@ class FreezableCache
 	    }
     }
     /// <summary>
-    /// Results are keyed by HICON value; the same handle with a different size returns the bitmap
-    /// cached for the first size.
+    /// Results are keyed by HICON value and pixel size.
     /// </summary>
     public unsafe BitmapSource GetBitmapSourceFromIcon(HICON__* hIcon, uint pixelWidth, uint pixelHeight)
     {
 	    BitmapSource bitmap = null;
 	    IntPtr gdiBitmap = new IntPtr(hIcon);
+	    (IntPtr, uint, uint) key = (gdiBitmap, pixelWidth, pixelHeight);
 
 	    // A placeholder is created first so the lookup below can treat "never made" and
 	    // "collected" the same way.
-	    if (!hiconToBitmap.ContainsKey(gdiBitmap))
+	    if (!hiconToBitmap.ContainsKey(key))
 	    {
-		    hiconToBitmap[gdiBitmap] = new System.WeakReference<BitmapSource>(null);
+		    hiconToBitmap[key] = new System.WeakReference<BitmapSource>(null);
 	    }
 
 	    ///
@@ -46,7 +46,7 @@ class FreezableCache
 	    bitmap = null;
 	    // Succeeds only while some visual still holds the bitmap; once collected it is rebuilt
 	    // below.
-	    if (hiconToBitmap[gdiBitmap].TryGetTarget(out bitmap))
+	    if (hiconToBitmap[key].TryGetTarget(out bitmap))
 	    {
 		    return  bitmap;
 	    }
@@ -73,7 +73,7 @@ class FreezableCache
 	    // Frozen so it can be shared between cells and threads without copies.
 	    bitmap.Freeze();
 	    // Only a weak reference is stored; the cache never keeps the bitmap alive by itself.
-	    hiconToBitmap[gdiBitmap].SetTarget(bitmap);
+	    hiconToBitmap[key].SetTarget(bitmap);
 
 	    return bitmap;
     }
@@ -126,7 +126,7 @@ class FreezableCache
 	    /// from every bitmap passed to the constructor during RefreshData call 
 	    /// preventing GDI hangles from being reclaimed.
 	    ///
-	    private Dictionary<IntPtr, System.WeakReference<BitmapSource>> hiconToBitmap = new Dictionary<IntPtr, System.WeakReference<BitmapSource>>();
+	    private Dictionary<(IntPtr, uint, uint), System.WeakReference<BitmapSource>> hiconToBitmap = new Dictionary<(IntPtr, uint, uint), System.WeakReference<BitmapSource>>();
 
 	    ///
 	    /// Cache for non-mutable brushes
@@ -206,6 +206,16 @@ unsafe partial class WPFCellProvider: DG_EmbeddedWPFControls.ICellProvider
     {
 	    updatedNodes.Remove(node);
     }
+
+    /// <summary>
+    /// Records the node and asks the host for its cells (slot 1 of the data bridge); the host
+    /// answers with SetCellParentNode and the SetCell functions.
+    /// </summary>
+    public virtual void GetCellForNode(TableNode node)
+    {
+	    updatedNodes.Add(node);
+	    ((delegate* unmanaged[Cdecl]<ITableViewDataBridge*, TableNodeWrapper*, void>)(*(IntPtr**)dataBridge)[1])(dataBridge, ((DGNodeExtension)node.Extension).GetWrapper());
+    }
 }
 
 ///
@@ -230,6 +240,25 @@ unsafe partial class WPFNodeProvider : DG_EmbeddedWPFControls.INodeProvider
     public void SetNotificationBridge(ITableViewNotificationBridge* notiBridge)
     {
 	    this.notiBridge = notiBridge;
+    }
+
+    /// <summary>
+    /// The native node that the grid's root node stands for.
+    /// </summary>
+    public void SetVirtualRoot(TableNodeWrapper* virtualRoot)
+    {
+	    this.virtualRoot = virtualRoot;
+    }
+
+    /// <summary>
+    /// Asks the host for the parent's children (slot 0 of the data bridge); the host answers with
+    /// InsertTableNode and InsertChildNode. The parent is loaded after that.
+    /// </summary>
+    public virtual void GetChildrenForNode(TableNode parent)
+    {
+	    TableNodeWrapper* node = parent.IsRoot ? virtualRoot : ((DGNodeExtension)parent.Extension).GetWrapper();
+	    ((delegate* unmanaged[Cdecl]<ITableViewDataBridge*, TableNodeWrapper*, void>)(*(IntPtr**)dataBridge)[0])(dataBridge, node);
+	    parent.IsLoaded = true;
     }
 
     /// <summary>

@@ -82,15 +82,15 @@ namespace WPFHierarchicalTableView
                 const uint WM_WPF_KILL_FOCUS = 0x8506;
                 // Focus notifications go to the direct parent window, which is expected to be the
                 // native host.
-                HWND__* winformsHwnd = Module1.GetParent((HWND__*)hwnd.ToPointer());
-                Module1.SendMessageW(winformsHwnd, WM_WPF_KILL_FOCUS, 0UL, 0L);
+                IntPtr winformsHwnd = WrapperModule.GetParent(hwnd);
+                WrapperModule.SendMessageW(winformsHwnd, WM_WPF_KILL_FOCUS, IntPtr.Zero, IntPtr.Zero);
             }
             else if (msg == WM_SETFOCUS)
             {
                 // Private message number the parent window expects when the grid gains focus.
                 const uint WM_WPF_SET_FOCUS = 0x8505;
-                HWND__* winformsHwnd = Module1.GetParent((HWND__*)hwnd.ToPointer());
-                Module1.SendMessageW(winformsHwnd, WM_WPF_SET_FOCUS, 0UL, 0L);
+                IntPtr winformsHwnd = WrapperModule.GetParent(hwnd);
+                WrapperModule.SendMessageW(winformsHwnd, WM_WPF_SET_FOCUS, IntPtr.Zero, IntPtr.Zero);
                 (source.RootVisual as DG_EmbeddedWPFControls.HierarchicalDataGrid).Focus();
             }
             else if (msg == WM_WPF_DPI_CHANGED)

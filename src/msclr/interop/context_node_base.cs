@@ -61,6 +61,13 @@ class context_node_base {
 			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
+
+		// marshal_as to a native UTF-16 string: the copy lives until this context is disposed
+		public unsafe ushort* marshal_as(System.String _from_object) {
+			ushort* _to_object;
+			_clean_up_list.AddLast(new UnicodeStringHolder(&_to_object, _from_object));
+			return _to_object;
+		}
 	}
 // END: marshal_context
 
@@ -82,8 +89,7 @@ class context_node_base {
 		}
 
 		private void FreeHandle() {
-			// _ip is not reset after freeing, so the guard does not stop a second free.
-			if(_ip != IntPtr.Zero) {Marshal.FreeHGlobal(_ip);}
+			if(_ip != IntPtr.Zero) {Marshal.FreeHGlobal(_ip); _ip = IntPtr.Zero;}
 		}
 
 		[HandleProcessCorruptedStateExceptions]
