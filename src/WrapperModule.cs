@@ -330,7 +330,7 @@ internal static unsafe partial class WrapperModule
   }
 
   /// <summary>
-  /// Makes word a handle word (NATIVE.md section 2) of target.
+  /// Makes word a handle word of target: its 8 bytes hold GCHandle.ToIntPtr of a new handle.
   /// </summary>
   private static long* StoreHandle(long* word, object target)
   {
