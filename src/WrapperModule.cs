@@ -93,14 +93,14 @@ internal static unsafe partial class WrapperModule
 
   internal static void InitializeCef(ushort* cacheFolderPath, int dbPort, bool multithreadedMessageLoop, bool hasOwnEventHandling, bool disableDispatching)
   {
-    // The flag is set before InitCEF runs, so a failed start is not retried. The exception is only
-    // written to the console.
+    // The flag is set only after InitCEF succeeds, so a failed start can be tried again. The
+    // exception is only written to the console.
     if (!cefInitialized)
     {
-      cefInitialized = true;
       try
       {
         DG_EmbeddedWPFControls.CEFSharpBrowser.InitCEF(new string((char*)cacheFolderPath), dbPort, multithreadedMessageLoop, hasOwnEventHandling, disableDispatching);
+        cefInitialized = true;
       }
       catch (Exception e)
       {
@@ -588,9 +588,10 @@ internal static unsafe partial class WrapperModule
     {
       child.Parent = parentNode;
     }
-    // An index of -1 means append after the last existing child.
+    // An index of -1 means append after the last existing child; a child already here moves there.
     if (index == -1)
     {
+      parentNode.Children.Remove(child);
       index = parentNode.Children.Count;
     }
     else

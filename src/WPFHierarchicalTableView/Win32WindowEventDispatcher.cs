@@ -109,7 +109,7 @@ namespace WPFHierarchicalTableView
             }
             else if (msg == WM_VSCROLL)
             {
-                (source.RootVisual as DG_EmbeddedWPFControls.HierarchicalDataGrid).HandleScrollMessage((uint)((int)wParam & 0xffff));
+                (source.RootVisual as DG_EmbeddedWPFControls.HierarchicalDataGrid).HandleScrollMessage((uint)(wParam.ToInt64() & 0xffff));
                 // Only the low word of wParam, the scroll request code, is passed; the thumb
                 // position in the high word is dropped.
                 handled = true;

@@ -56,10 +56,12 @@ namespace WPFWrapper.Tests
             Assert.Equal("a b c", Children(root));
             WrapperModule.InsertChildNode(b, root, 1);
             Assert.Equal("a b c", Children(root));
+            WrapperModule.InsertChildNode(a, root, -1);
+            Assert.Equal("b c a", Children(root));
             Assert.True(WrapperModule.IsNodeRoot(root));
             Assert.False(WrapperModule.IsNodeRoot(a));
             WrapperModule.RemoveChildNode(root, b);
-            Assert.Equal("a c", Children(root));
+            Assert.Equal("c a", Children(root));
             Assert.Equal(2, WrapperModule.GetChildCount(root));
             WrapperModule.ResetChildren(root);
             Assert.Equal(0, WrapperModule.GetChildCount(root));
