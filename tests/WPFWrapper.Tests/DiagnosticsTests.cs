@@ -91,21 +91,21 @@ namespace WPFWrapper.Tests
         private static void AddHandlers()
         {
             string log = (string)AppDomain.CurrentDomain.GetData("log");
-            d.ModuleUninitializer._ModuleUninitializer.AddHandler((s, e) => File.AppendAllText(log, "first "));
-            d.ModuleUninitializer._ModuleUninitializer.AddHandler((s, e) => File.AppendAllText(log, "second "));
+            CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler((s, e) => File.AppendAllText(log, "first "));
+            CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler((s, e) => File.AppendAllText(log, "second "));
         }
 
         [Fact]
         public void HandlerExceptionFramesBothExceptionsAndSurvivesSerialization()
         {
-            d.ModuleLoadExceptionHandlerException exception = new d.ModuleLoadExceptionHandlerException("load failed", new InvalidOperationException("primary"), new ArgumentException("nested"));
+            CrtImplementationDetails.ModuleLoadExceptionHandlerException exception = new CrtImplementationDetails.ModuleLoadExceptionHandlerException("load failed", new InvalidOperationException("primary"), new ArgumentException("nested"));
             string text = exception.ToString();
-            Assert.StartsWith("\nd.ModuleLoadExceptionHandlerException: load failed\n--- Start of primary exception ---\nSystem.InvalidOperationException: primary\n--- End of primary exception ---\n\n--- Start of nested exception ---\nSystem.ArgumentException: nested\n--- End of nested exception ---\n", text);
+            Assert.StartsWith("\nCrtImplementationDetails.ModuleLoadExceptionHandlerException: load failed\n--- Start of primary exception ---\nSystem.InvalidOperationException: primary\n--- End of primary exception ---\n\n--- Start of nested exception ---\nSystem.ArgumentException: nested\n--- End of nested exception ---\n", text);
             BinaryFormatter formatter = new BinaryFormatter();
             MemoryStream stream = new MemoryStream();
             formatter.Serialize(stream, exception);
             stream.Position = 0;
-            d.ModuleLoadExceptionHandlerException copy = (d.ModuleLoadExceptionHandlerException)formatter.Deserialize(stream);
+            CrtImplementationDetails.ModuleLoadExceptionHandlerException copy = (CrtImplementationDetails.ModuleLoadExceptionHandlerException)formatter.Deserialize(stream);
             Assert.Equal("load failed", copy.Message);
             Assert.Equal("nested", copy.NestedException.Message);
             Assert.IsType<ArgumentException>(copy.NestedException);

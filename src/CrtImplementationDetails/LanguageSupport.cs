@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace d
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Opaque 8-byte native value; only its size is visible here.

@@ -5,7 +5,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Security;
 using System.Threading;
 
-namespace d
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Process-wide stack of cleanup handlers run when the domain unloads or the process exits.

@@ -3,7 +3,7 @@ using System.Security;
 using System.Runtime.Serialization;
 using System.Runtime.CompilerServices;
 
-namespace d
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Thrown when a mixed-mode module fails to load; serializable so it can cross application
