@@ -132,16 +132,22 @@ internal struct NativeWord8B
     private long storage;
 }
 
+/// <summary>
+/// Handle word of a table cell: its 8 bytes hold the handle of the cell's TableCell.
+/// </summary>
 [StructLayout(LayoutKind.Sequential, Size=8)]
 [NativeCppClass]
-internal struct NativeWord8C
+internal struct TableCellHandle
 {
     private long storage;
 }
 
+/// <summary>
+/// Handle word of a table node: its 8 bytes hold the handle of the node's TableNode.
+/// </summary>
 [StructLayout(LayoutKind.Sequential, Size=8)]
 [NativeCppClass]
-internal struct NativeWord8D
+internal struct TableNodeHandle
 {
     private long storage;
 }

@@ -504,7 +504,7 @@ internal static unsafe partial class WrapperModule
     nodeProvider.SetVirtualRoot(root);
     WPFHierarchicalTableView.WPFCellProvider cellProvider = new WPFHierarchicalTableView.WPFCellProvider(dataBridge);
     AddTableNode(tableView, root);
-    DG_EmbeddedWPFControls.HierarchicalDataGrid grid = new DG_EmbeddedWPFControls.HierarchicalDataGrid(nodeProvider, cellProvider, GetTableNode(*(NativeWord8D**)root));
+    DG_EmbeddedWPFControls.HierarchicalDataGrid grid = new DG_EmbeddedWPFControls.HierarchicalDataGrid(nodeProvider, cellProvider, GetTableNode(*(TableNodeHandle**)root));
     WPFHierarchicalTableView.TableViewEventHandler handler = new WPFHierarchicalTableView.TableViewEventHandler(notificationBridge, grid);
     HwndSourceParameters parameters = new HwndSourceParameters("TableView");
     parameters.ParentWindow = new IntPtr(parent);
@@ -556,7 +556,7 @@ internal static unsafe partial class WrapperModule
   }
 
   [SecuritySafeCritical]
-  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableNode GetTableNode(NativeWord8D* nodeHandle)
+  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableNode GetTableNode(TableNodeHandle* nodeHandle)
   {
     // The first 8 bytes of the handle word are read as an IntPtr from GCHandle.ToIntPtr. The
     // handle must still be allocated, or FromIntPtr throws.
@@ -568,7 +568,7 @@ internal static unsafe partial class WrapperModule
   internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableNode GetNodeFromPrivate(WPFHierarchicalTableView.TableNodePrivate* nodePrivate)
   {
     // The private node's first word is itself the handle word, so it is reinterpreted directly.
-    return GetTableNode((NativeWord8D*)nodePrivate);
+    return GetTableNode((TableNodeHandle*)nodePrivate);
   }
 
   internal static WPFHierarchicalTableView.TableNodePrivate* GetTableNodePrivate(WPFHierarchicalTableView.TableNodeWrapper* node)
@@ -581,8 +581,8 @@ internal static unsafe partial class WrapperModule
   {
     // Both wrappers hold a pointer to a native word whose first 8 bytes are a GCHandle to the
     // managed TableNode; dereference once, then resolve.
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode child = GetTableNode(*(NativeWord8D**)node);
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode parentNode = GetTableNode(*(NativeWord8D**)parent);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode child = GetTableNode(*(TableNodeHandle**)node);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableNode parentNode = GetTableNode(*(TableNodeHandle**)parent);
     // Reference comparison on purpose, so a custom equality on TableNode cannot hide a reparent.
     if ((object)child.Parent != (object)parentNode)
     {
@@ -613,64 +613,64 @@ internal static unsafe partial class WrapperModule
 
   internal static void RemoveChildNode(WPFHierarchicalTableView.TableNodeWrapper* node, WPFHierarchicalTableView.TableNodeWrapper* child)
   {
-    GetTableNode(*(NativeWord8D**)node).Children.Remove(GetTableNode(*(NativeWord8D**)child));
+    GetTableNode(*(TableNodeHandle**)node).Children.Remove(GetTableNode(*(TableNodeHandle**)child));
   }
 
   internal static int GetChildCount(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    return GetTableNode(*(NativeWord8D**)node).Children.Count;
+    return GetTableNode(*(TableNodeHandle**)node).Children.Count;
   }
 
   internal static void ResetChildren(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
     // Replacing the collection drops all children at once and does not raise per-item remove
     // notifications.
-    GetTableNode(*(NativeWord8D**)node).Children = new System.Collections.ObjectModel.ObservableCollection<DG_EmbeddedWPFControls.HierarchicalTableView.TableNode>();
+    GetTableNode(*(TableNodeHandle**)node).Children = new System.Collections.ObjectModel.ObservableCollection<DG_EmbeddedWPFControls.HierarchicalTableView.TableNode>();
   }
 
   internal static void SetHasChild(WPFHierarchicalTableView.TableNodeWrapper* node, bool hasChild)
   {
-    GetTableNode(*(NativeWord8D**)node).HasChild = hasChild;
+    GetTableNode(*(TableNodeHandle**)node).HasChild = hasChild;
   }
 
   internal static void SilentExpandNode(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    GetTableNode(*(NativeWord8D**)node).SilentExpand();
+    GetTableNode(*(TableNodeHandle**)node).SilentExpand();
   }
 
   internal static void SilentCollapseNode(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    GetTableNode(*(NativeWord8D**)node).SilentCollapse();
+    GetTableNode(*(TableNodeHandle**)node).SilentCollapse();
   }
 
   internal static bool IsExpandedAndVisible(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    return GetTableNode(*(NativeWord8D**)node).IsExpandedAndVisible;
+    return GetTableNode(*(TableNodeHandle**)node).IsExpandedAndVisible;
   }
 
   internal static void EnableNode(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    GetTableNode(*(NativeWord8D**)node).IsEnabled = true;
+    GetTableNode(*(TableNodeHandle**)node).IsEnabled = true;
   }
 
   internal static void DisableNode(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    GetTableNode(*(NativeWord8D**)node).IsEnabled = false;
+    GetTableNode(*(TableNodeHandle**)node).IsEnabled = false;
   }
 
   internal static bool IsNodeDisabled(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    return !GetTableNode(*(NativeWord8D**)node).IsEnabled;
+    return !GetTableNode(*(TableNodeHandle**)node).IsEnabled;
   }
 
   internal static bool IsNodeLoaded(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    return GetTableNode(*(NativeWord8D**)node).IsLoaded;
+    return GetTableNode(*(TableNodeHandle**)node).IsLoaded;
   }
 
   internal static bool IsNodeRoot(WPFHierarchicalTableView.TableNodeWrapper* node)
   {
-    return GetTableNode(*(NativeWord8D**)node).IsRoot;
+    return GetTableNode(*(TableNodeHandle**)node).IsRoot;
   }
 
   #endregion // Table nodes
@@ -678,7 +678,7 @@ internal static unsafe partial class WrapperModule
   #region Table cells
 
   [SecuritySafeCritical]
-  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableCell GetTableCell(NativeWord8C* cellHandle)
+  internal static DG_EmbeddedWPFControls.HierarchicalTableView.TableCell GetTableCell(TableCellHandle* cellHandle)
   {
     // Same layout as GetTableNode: the first 8 bytes are a GCHandle whose target must be a
     // TableCell.
@@ -694,7 +694,7 @@ internal static unsafe partial class WrapperModule
   {
     DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = new DG_EmbeddedWPFControls.HierarchicalTableView.TableCell();
     GetNodeFromPrivate(nodePrivate).Cells.Add(tableCell);
-    *(long**)cell = StoreHandle((long*)Allocate(sizeof(NativeWord8C)), tableCell);
+    *(long**)cell = StoreHandle((long*)Allocate(sizeof(TableCellHandle)), tableCell);
   }
 
   internal static string ConvertUniString(GS.UniString* text)
@@ -710,7 +710,7 @@ internal static unsafe partial class WrapperModule
 
   internal static void SetCellText(WPFHierarchicalTableView.TableCellWrapper* cell, GS.UniString* text)
   {
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     tableCell.Text = ConvertUniString(text);
   }
 
@@ -723,7 +723,7 @@ internal static unsafe partial class WrapperModule
     {
       bitmapSource = WPFHierarchicalTableView.FreezableCache.Instance.GetBitmapSourceFromIcon(hIcon, pixelWidth, pixelHeight);
     }
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     DG_EmbeddedWPFControls.HierarchicalTableView.IconSource iconSource = new DG_EmbeddedWPFControls.HierarchicalTableView.IconSource(bitmapSource, (int)widthIn96Dpi, (int)heightIn96Dpi);
     // An index past the end appends rather than filling a gap, so setting index 5 on a cell with
     // two icons stores the icon at index 2.
@@ -739,7 +739,7 @@ internal static unsafe partial class WrapperModule
 
   internal static void RemoveCellIconsFrom(WPFHierarchicalTableView.TableCellWrapper* cell, int startIndex)
   {
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     // Removal runs from the end so the indices still to be removed do not shift. A startIndex at
     // or above Count removes nothing, and 0 clears all icons.
     for (int i = tableCell.Icons.Count - 1; i >= startIndex; i--)
@@ -751,7 +751,7 @@ internal static unsafe partial class WrapperModule
   internal static void SetCellBackgroundColor(WPFHierarchicalTableView.TableCellWrapper* cell, byte alpha, byte red, byte green, byte blue)
   {
     Color color = Color.FromArgb(alpha, red, green, blue);
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     // Brushes come from a shared cache, so equal colours reuse one brush instead of allocating one
     // per cell.
     tableCell.CustomBackgroundColor = WPFHierarchicalTableView.FreezableCache.Instance.GetSolidColorBrush(color);
@@ -759,24 +759,24 @@ internal static unsafe partial class WrapperModule
 
   internal static void ClearCellBackgroundColor(WPFHierarchicalTableView.TableCellWrapper* cell)
   {
-    GetTableCell(*(NativeWord8C**)cell).CustomBackgroundColor = null;
+    GetTableCell(*(TableCellHandle**)cell).CustomBackgroundColor = null;
   }
 
   internal static void SetCellForegroundColor(WPFHierarchicalTableView.TableCellWrapper* cell, byte alpha, byte red, byte green, byte blue)
   {
     Color color = Color.FromArgb(alpha, red, green, blue);
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     tableCell.CustomForegroundColor = WPFHierarchicalTableView.FreezableCache.Instance.GetSolidColorBrush(color);
   }
 
   internal static void ClearCellForegroundColor(WPFHierarchicalTableView.TableCellWrapper* cell)
   {
-    GetTableCell(*(NativeWord8C**)cell).CustomForegroundColor = null;
+    GetTableCell(*(TableCellHandle**)cell).CustomForegroundColor = null;
   }
 
   internal static void SetCellFont(WPFHierarchicalTableView.TableCellWrapper* cell, GS.UniString* faceName, double fontHeight, int weight, bool isItalic, bool isUnderline)
   {
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     tableCell.FontFamily = new FontFamily(ConvertUniString(faceName));
     tableCell.FontSize = fontHeight;
     tableCell.FontStyle = isItalic ? FontStyles.Italic : FontStyles.Normal;
@@ -821,7 +821,7 @@ internal static unsafe partial class WrapperModule
 
   internal static void SetCellToolTip(WPFHierarchicalTableView.TableCellWrapper* cell, GS.UniString* text)
   {
-    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(NativeWord8C**)cell);
+    DG_EmbeddedWPFControls.HierarchicalTableView.TableCell tableCell = GetTableCell(*(TableCellHandle**)cell);
     tableCell.ToolTipText = ConvertUniString(text);
   }
 

@@ -64,7 +64,7 @@ internal static unsafe class Program
         IntPtr root = node("root");
         WPFNodeProvider provider = new WPFNodeProvider((ITableViewDataBridge*)bridge);
         provider.SetVirtualRoot((TableNodeWrapper*)root);
-        provider.GetDescendatsForNode(WrapperModule.GetTableNode(*(NativeWord8D**)root));
+        provider.GetDescendatsForNode(WrapperModule.GetTableNode(*(TableNodeHandle**)root));
         PrintTree((TableNodeWrapper*)root, 0);
 
         // Rich text: one paragraph with a bold run, a tab and an italic run.
@@ -104,7 +104,7 @@ internal static unsafe class Program
     private static void PrintTree(TableNodeWrapper* wrapper, int depth)
     {
         Console.WriteLine("{0}{1} ({2} children)", new string(' ', 2 * depth), names[(IntPtr)wrapper], WrapperModule.GetChildCount(wrapper));
-        foreach (var child in WrapperModule.GetTableNode(*(NativeWord8D**)wrapper).Children)
+        foreach (var child in WrapperModule.GetTableNode(*(TableNodeHandle**)wrapper).Children)
         {
             PrintTree(((DGNodeExtension)child.Extension).GetWrapper(), depth + 1);
         }

@@ -38,7 +38,7 @@ namespace WPFWrapper.Tests
 
         private string Children(TableNodeWrapper* parent)
         {
-            return string.Join(" ", WrapperModule.GetTableNode(*(NativeWord8D**)parent).Children.Select(child => names[(IntPtr)((DGNodeExtension)child.Extension).GetWrapper()]));
+            return string.Join(" ", WrapperModule.GetTableNode(*(TableNodeHandle**)parent).Children.Select(child => names[(IntPtr)((DGNodeExtension)child.Extension).GetWrapper()]));
         }
 
         [Fact]
@@ -112,15 +112,15 @@ namespace WPFWrapper.Tests
                 TableNodeWrapper* root = Node("root");
                 WPFNodeProvider nodeProvider = new WPFNodeProvider((ITableViewDataBridge*)bridge.Address);
                 nodeProvider.SetVirtualRoot(root);
-                nodeProvider.GetDescendatsForNode(WrapperModule.GetTableNode(*(NativeWord8D**)root));
+                nodeProvider.GetDescendatsForNode(WrapperModule.GetTableNode(*(TableNodeHandle**)root));
                 Assert.Equal(new[] { "children of root", "children of a", "children of a1", "children of b" }, asked);
                 Assert.Equal("a b", Children(root));
                 Assert.All(names.Keys, node => Assert.True(WrapperModule.IsNodeLoaded((TableNodeWrapper*)node)));
 
                 asked.Clear();
                 WPFCellProvider cellProvider = new WPFCellProvider((ITableViewDataBridge*)bridge.Address);
-                var a = WrapperModule.GetTableNode(*(NativeWord8D**)root).Children[0];
-                var b = WrapperModule.GetTableNode(*(NativeWord8D**)root).Children[1];
+                var a = WrapperModule.GetTableNode(*(TableNodeHandle**)root).Children[0];
+                var b = WrapperModule.GetTableNode(*(TableNodeHandle**)root).Children[1];
                 cellProvider.GetCellForNode(a);
                 cellProvider.GetCellForNode(b);
                 Assert.Equal(new[] { "cells of a", "cells of b" }, asked);
