@@ -102,66 +102,48 @@ class JSValue
 
     public JSValue(JSValue source) 
     {
-	    jsVal = new DG_EmbeddedWPFControls.JSValue();
 	    jsVal = source.jsVal;
     }
 
     public unsafe JSValue(ushort* stringValue) 
     {
-	    jsVal = new DG_EmbeddedWPFControls.JSValue();	
-	    DG_EmbeddedWPFControls.JSValue jsValue = new DG_EmbeddedWPFControls.JSValue();
-	    jsVal = jsValue;
-	    jsValue.SetStringValue(new string((char*)stringValue));
+	    jsVal.SetStringValue(new string((char*)stringValue));
 
     }
 
     public JSValue(double doubleValue) 
     {
-	    jsVal = new DG_EmbeddedWPFControls.JSValue();
-	    DG_EmbeddedWPFControls.JSValue jsValue = new DG_EmbeddedWPFControls.JSValue();
-	    jsVal = jsValue;
-	    jsValue.SetDoubleValue(doubleValue);
+	    jsVal.SetDoubleValue(doubleValue);
 
     }
 
     public JSValue(uint uintValue) 
     {
 
-	    jsVal = new DG_EmbeddedWPFControls.JSValue();
-	    DG_EmbeddedWPFControls.JSValue jsValue = new DG_EmbeddedWPFControls.JSValue();
-	    jsVal = jsValue;
-	    jsValue.SetUIntValue(uintValue);
+	    jsVal.SetUIntValue(uintValue);
     }
 
     public JSValue(int intValue)
     {
-	    jsVal = new DG_EmbeddedWPFControls.JSValue();
-	    DG_EmbeddedWPFControls.JSValue jsValue = new DG_EmbeddedWPFControls.JSValue();
-	    jsVal = jsValue;
-	    jsValue.SetIntValue(intValue);
+	    jsVal.SetIntValue(intValue);
     }
 
     public JSValue([MarshalAs(UnmanagedType.U1)] bool boolValue) 
     {
-	    jsVal = new DG_EmbeddedWPFControls.JSValue();
-	    DG_EmbeddedWPFControls.JSValue jsValue = new DG_EmbeddedWPFControls.JSValue();
-	    jsVal = jsValue;
-	    jsValue.SetBoolValue(boolValue);
+	    jsVal.SetBoolValue(boolValue);
     }
 
     public JSValue() {}
 
     public JSValue op_Assign(JSValue op) 
     {
-	    if((object)this != (object)op) jsVal=op.jsVal;
+	    if(this != op) jsVal=op.jsVal;
 	    return this;
     }
             
     public DG_EmbeddedWPFControls.JSValue.ValueType GetValueType() 
     {
-	    DG_EmbeddedWPFControls.JSValue.ValueType retValue;
-	    retValue = this.jsVal.GetValueType();
-	    return retValue;
+	    return this.jsVal.GetValueType();
     }
 
     public DG_EmbeddedWPFControls.JSValue GetObject()
@@ -214,10 +196,6 @@ unsafe partial class BrowserEventHandler
     
     public BrowserEventHandler(BrowserWrapper* wrapper)
     {
-	    parent = null;
-	    source = null;
-	    browser = null;
-    	
 	    parent = wrapper;
 	    DG_EmbeddedWPFControls.CEFSharpBrowser cefSharpBrowser = new DG_EmbeddedWPFControls.CEFSharpBrowser();
 	    browser = cefSharpBrowser;
@@ -226,51 +204,40 @@ unsafe partial class BrowserEventHandler
 	    cefSharpBrowser.WPFBrowserOnAddressChanged += 
 		    new System.EventHandler<System.String>(OnAddressChanged);
     	
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserOnAddressWillChange +=
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnBeforeBrowseEventArg>(OnAddressWillChange);
 		    
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserOnLoadingStateChange += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnLoadingStateChangeArg>(OnLoadingStateChange);
 	
 
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserBeforeDownloading += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.BeforeDownloadEventArg>(BeforeDownload);
 		    
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserOnDownloading += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.DownloadEventArg>(OnDownloading);
     
 
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFOnPreKeyEvent += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnPreKeyEventArg>(OnPreKeyEvent);
     	
     	
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFOnKeyEvent += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnKeyEventArg>(OnKeyEvent);
 
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserContentHeightChanged +=
 		    new System.EventHandler<int>(OnContentHeightChanged);
 
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserOnFinalFind +=
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnFinalfindArg>(OnFinalFind);
 
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserHTMLSourceLoaded +=
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnHTMLSourceLoadedArg>(OnHTMLSourceLoaded);
 
 
-	    cefSharpBrowser = browser;
 	    cefSharpBrowser.WPFBrowserOnLoadError +=
 		    new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnLoadErrorArg>(OnLoadError);
 
-        cefSharpBrowser = browser;
         cefSharpBrowser.WPFBrowserOnDragEnter +=
             new System.EventHandler<DG_EmbeddedWPFControls.CEFSharpBrowser.OnDragEnterArg>(OnDragEnter);
 

@@ -32,19 +32,14 @@ unsafe partial class PopupEventHandler
 	    // reachable for as long as it lives.
 	    wpfPopup.WPFPopupOnMouseClick += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseDown);
-	    wpfPopup = popup;
 	    wpfPopup.WPFPopupOnMouseUp += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseUp);
-	    wpfPopup = popup;
 	    wpfPopup.WPFPopupOnMouseMove += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseMove);
-	    wpfPopup = popup;
 	    wpfPopup.WPFPopupOnMouseLeave += 
 		    new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseLeave);
-	    wpfPopup = popup;
 	    wpfPopup.WPFPopupAnimationCompleted += 
 		    new System.EventHandler<int>(WPFPopup_AnimationCompleted);
-	    wpfPopup = popup;
 	    wpfPopup.WPFPopupClosed += 
 		    new System.EventHandler<int>(WPFPopup_Closed);
     }
@@ -81,19 +76,14 @@ unsafe partial class TooltipPopupEventHandler
         popup = tooltipPopup;
         tooltipPopup.WPFPopupOnMouseClick +=
             new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseDown);
-        tooltipPopup = popup;
         tooltipPopup.WPFPopupOnMouseUp +=
             new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseUp);
-        tooltipPopup = popup;
         tooltipPopup.WPFPopupOnMouseMove +=
             new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseMove);
-        tooltipPopup = popup;
         tooltipPopup.WPFPopupOnMouseLeave +=
             new System.EventHandler<DG_EmbeddedWPFControls.WPFMouseEventArg>(WPFPopup_MouseLeave);
-        tooltipPopup = popup;
         tooltipPopup.WPFPopupAnimationCompleted +=
             new System.EventHandler<int>(WPFPopup_AnimationCompleted);
-        tooltipPopup = popup;
         tooltipPopup.WPFPopupClosed +=
             new System.EventHandler<int>(WPFPopup_Closed);
     }
