@@ -90,11 +90,9 @@ namespace CrtImplementationDetails
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
-            Type type = typeof(Exception);
-            Exception nestedException_local = this.NestedException;
             // Stored with the declared Exception type so deserialization can read it back with
             // that type.
-            info.AddValue("NestedException", nestedException_local, type);
+            info.AddValue("NestedException", this.NestedException, typeof(Exception));
         }
     }
 }

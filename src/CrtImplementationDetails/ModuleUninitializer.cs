@@ -36,7 +36,7 @@ namespace CrtImplementationDetails
             {
                 if (lockTaken)
                 {
-                    Monitor.Exit(@lockCoreModule);
+                    Monitor.Exit(lockCoreModule);
                 }
             }
         }
@@ -72,14 +72,14 @@ namespace CrtImplementationDetails
                 Monitor.Enter(lockCoreModule, ref lockTaken);
                 // Stack enumeration runs from the most recently added handler first, in reverse
                 // order of registration.
-                foreach (EventHandler handler in (IEnumerable)this)
+                foreach (EventHandler handler in this)
                     handler(source, arguments);
             }
             finally
             {
                 if (lockTaken)
                 {
-                    Monitor.Exit(@lockCoreModule);
+                    Monitor.Exit(lockCoreModule);
                 }
             }
         }
