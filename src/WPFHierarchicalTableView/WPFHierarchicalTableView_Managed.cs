@@ -28,9 +28,9 @@ class FreezableCache
     /// </summary>
     public unsafe BitmapSource GetBitmapSourceFromIcon(HICON__* hIcon, uint pixelWidth, uint pixelHeight)
     {
-	    BitmapSource bitmap = null;
-	    IntPtr gdiBitmap = new IntPtr(hIcon);
-	    (IntPtr, uint, uint) key = (gdiBitmap, pixelWidth, pixelHeight);
+	    BitmapSource bitmap;
+	    IntPtr iconHandle = new IntPtr(hIcon);
+	    (IntPtr, uint, uint) key = (iconHandle, pixelWidth, pixelHeight);
 
 	    // A placeholder is created first so the lookup below can treat "never made" and
 	    // "collected" the same way.
@@ -41,9 +41,8 @@ class FreezableCache
 
 	    ///
 	    /// If the reference equals null it means that we haven't generated the bitmap 
-	    /// for this GDI bitmap yet, or it has been reclaimed.
+	    /// for this icon yet, or it has been reclaimed.
 	    ///
-	    bitmap = null;
 	    // Succeeds only while some visual still holds the bitmap; once collected it is rebuilt
 	    // below.
 	    if (hiconToBitmap[key].TryGetTarget(out bitmap))
@@ -69,7 +68,7 @@ class FreezableCache
 
 
 
-	    bitmap = Imaging.CreateBitmapSourceFromHIcon(gdiBitmap, sourceRect, options);
+	    bitmap = Imaging.CreateBitmapSourceFromHIcon(iconHandle, sourceRect, options);
 	    // Frozen so it can be shared between cells and threads without copies.
 	    bitmap.Freeze();
 	    // Only a weak reference is stored; the cache never keeps the bitmap alive by itself.
@@ -86,7 +85,7 @@ class FreezableCache
     /// </summary>
     public SolidColorBrush GetSolidColorBrush(Color color)
     {
-	    SolidColorBrush freezedBrush = null;
+	    SolidColorBrush freezedBrush;
 
 	    if (!solidBrushes.ContainsKey(color))
 	    {
@@ -97,7 +96,6 @@ class FreezableCache
 	    /// If the reference equals null it means that we haven't generated the brush 
 	    /// for this color yet, or it has been reclaimed.
 	    ///
-	    freezedBrush = null;
 	    if (solidBrushes[color].TryGetTarget(out freezedBrush))
 	    {
 		    return freezedBrush;
@@ -186,7 +184,7 @@ unsafe partial class WPFCellProvider: DG_EmbeddedWPFControls.ICellProvider
     /// </summary>
     public virtual void Reset()
     {
-	    List<TableNode> tmpUpdatedNodes = new List<TableNode>(new List<TableNode>(updatedNodes));
+	    List<TableNode> tmpUpdatedNodes = new List<TableNode>(updatedNodes);
 
 	    updatedNodes.Clear();
 

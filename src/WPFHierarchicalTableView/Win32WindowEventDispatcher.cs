@@ -72,9 +72,8 @@ namespace WPFHierarchicalTableView
             else if (msg == WM_CANCELMODE)
             {
                 // Forwarded to subscribers but left unhandled so default processing still runs.
-                EventArgs ev = new EventArgs();
                 if (CancelMode != null)
-                    CancelMode(this, ev);
+                    CancelMode(this, new EventArgs());
             }
             else if (msg == WM_KILLFOCUS)
             {
@@ -82,15 +81,15 @@ namespace WPFHierarchicalTableView
                 const uint WM_WPF_KILL_FOCUS = 0x8506;
                 // Focus notifications go to the direct parent window, which is expected to be the
                 // native host.
-                IntPtr winformsHwnd = WrapperModule.GetParent(hwnd);
-                WrapperModule.SendMessageW(winformsHwnd, WM_WPF_KILL_FOCUS, IntPtr.Zero, IntPtr.Zero);
+                IntPtr parentHwnd = WrapperModule.GetParent(hwnd);
+                WrapperModule.SendMessageW(parentHwnd, WM_WPF_KILL_FOCUS, IntPtr.Zero, IntPtr.Zero);
             }
             else if (msg == WM_SETFOCUS)
             {
                 // Private message number the parent window expects when the grid gains focus.
                 const uint WM_WPF_SET_FOCUS = 0x8505;
-                IntPtr winformsHwnd = WrapperModule.GetParent(hwnd);
-                WrapperModule.SendMessageW(winformsHwnd, WM_WPF_SET_FOCUS, IntPtr.Zero, IntPtr.Zero);
+                IntPtr parentHwnd = WrapperModule.GetParent(hwnd);
+                WrapperModule.SendMessageW(parentHwnd, WM_WPF_SET_FOCUS, IntPtr.Zero, IntPtr.Zero);
                 (source.RootVisual as DG_EmbeddedWPFControls.HierarchicalDataGrid).Focus();
             }
             else if (msg == WM_WPF_DPI_CHANGED)
@@ -98,10 +97,10 @@ namespace WPFHierarchicalTableView
                 // The root visual is assumed to be the grid; any other root gives null and the
                 // call below throws.
                 DG_EmbeddedWPFControls.HierarchicalDataGrid tableView = source.RootVisual as DG_EmbeddedWPFControls.HierarchicalDataGrid;
-                Matrix CompositionTargetM = source.CompositionTarget.TransformToDevice;
+                Matrix transformToDevice = source.CompositionTarget.TransformToDevice;
                 // Device scale times 96 gives the screen DPI; for example a scale of 1.5 gives
                 // 144.
-                uint screenDpi = (uint)(CompositionTargetM.M11 * 96.0f);
+                uint screenDpi = (uint)(transformToDevice.M11 * 96.0f);
                 // lParam carries the new DPI sent by the host; the measured screen DPI is passed
                 // alongside.
                 tableView.HandleDPIChange((uint)lParam.ToInt32(), screenDpi);
@@ -116,7 +115,7 @@ namespace WPFHierarchicalTableView
             }
 
             // Zero is the result for every message; only some are marked handled.
-            return new IntPtr(0);
+            return IntPtr.Zero;
         }
 
         /// <summary>
