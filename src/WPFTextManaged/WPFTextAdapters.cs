@@ -26,7 +26,7 @@ unsafe partial class WPFFont
     public WPFFont(WPFText.IFont* iFont)
     {
         this.iFont = iFont;
-        wpfFntStyles = new WPFFontStyles(((delegate* unmanaged[Cdecl]<WPFText.IFont*, WPFText.IFontStyles*>)(*(IntPtr**)iFont)[2])(iFont));
+        wpfFontStyles = new WPFFontStyles(((delegate* unmanaged[Cdecl]<WPFText.IFont*, WPFText.IFontStyles*>)(*(IntPtr**)iFont)[2])(iFont));
     }
 
     public virtual string GetFaceName()
@@ -98,12 +98,12 @@ unsafe partial class WPFRichText
 {
     public virtual int GetParagraphCount()
     {
-        return ((delegate* unmanaged[Cdecl]<WPFText.IRichText*, int>)(*(IntPtr**)iRTxt)[0])(iRTxt);
+        return ((delegate* unmanaged[Cdecl]<WPFText.IRichText*, int>)(*(IntPtr**)iRichText)[0])(iRichText);
     }
 
     public virtual DG_EmbeddedWPFControls.IParagraph GetParagraph(int index)
     {
-        return new WPFParagraph(((delegate* unmanaged[Cdecl]<WPFText.IRichText*, int, WPFText.IParagraph*>)(*(IntPtr**)iRTxt)[1])(iRTxt, index));
+        return new WPFParagraph(((delegate* unmanaged[Cdecl]<WPFText.IRichText*, int, WPFText.IParagraph*>)(*(IntPtr**)iRichText)[1])(iRichText, index));
     }
 }
 

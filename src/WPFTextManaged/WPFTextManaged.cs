@@ -24,7 +24,7 @@ unsafe partial class WPFFont: DG_EmbeddedWPFControls.IFont
 {
     private WPFText.IFont* iFont;
 
-    private WPFFontStyles wpfFntStyles;
+    private WPFFontStyles wpfFontStyles;
 
     /// <summary>
     /// Returns the cached wrapper rather than building a new one per call, so callers share one
@@ -32,7 +32,7 @@ unsafe partial class WPFFont: DG_EmbeddedWPFControls.IFont
     /// </summary>
     public virtual DG_EmbeddedWPFControls.IFontStyles GetStyle()
     {
-	    return this.wpfFntStyles;
+	    return this.wpfFontStyles;
     }
 }
 
@@ -92,11 +92,11 @@ unsafe partial class WPFRichText: DG_EmbeddedWPFControls.IRichText
     /// Raw native pointer, not owned; the native rich text must stay alive while WPF uses this
     /// wrapper.
     /// </summary>
-    private WPFText.IRichText* iRTxt;
+    private WPFText.IRichText* iRichText;
 
-    public WPFRichText(WPFText.IRichText* iRTxt)
+    public WPFRichText(WPFText.IRichText* iRichText)
     {
-        this.iRTxt = iRTxt;
+        this.iRichText = iRichText;
     }
 }
 }
